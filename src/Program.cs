@@ -11,7 +11,7 @@ namespace Tetris
         static void Main(string[] args)
         {
             // The window size is set before the first redraw so the help text, the 22-line framed
-            // board and the score fit on screen together.
+            // board and the score fit on screen together. Only Windows lets a program set it.
             Konzol();
 
             Tetris game = new Tetris();
@@ -40,8 +40,11 @@ namespace Tetris
 
         static void Konzol()
         {
-            Console.WindowWidth = 45;
-            Console.WindowHeight = 34;
+            if (OperatingSystem.IsWindows())
+            {
+                Console.WindowWidth = 45;
+                Console.WindowHeight = 34;
+            }
         }
     }
 }
