@@ -246,7 +246,7 @@ namespace Tetris
             {
                 if (metszet[indexMetszet, 1] > 9 || palya[metszet[indexMetszet, 0], metszet[indexMetszet, 1]] == true)
                 {
-                    megannak = false;
+                    megannak = true;
                 }
                 indexMetszet++;
             }
@@ -291,7 +291,7 @@ namespace Tetris
             {
                 if (metszet[indexMetszet, 1] < 0 || palya[metszet[indexMetszet, 0], metszet[indexMetszet, 1]] == true)
                 {
-                    megannak = false;
+                    megannak = true;
                 }
                 indexMetszet++;
             }
@@ -529,14 +529,16 @@ namespace Tetris
                 else if (jobbrolU == true)
                 {
                     // If the right side collides, the rotated copy is moved left one column at a
-                    // time. A collision on the other side during this push cancels the rotation.
+                    // time. A collision on the other side, or a push that is refused, cancels the
+                    // rotation.
                     while (jobbrolU == true && hibaForgatas == false)
                     {
+                        int elozoOszlop = FormaKoord(forgatasIdeiglenes)[0, 1];
                         BalraMozgat(forgatasIdeiglenes);
                         int[,] vizsgalando = FormaKoord(forgatasIdeiglenes);
                         jobbrolU = JobbrolUtkozik(vizsgalando);
                         balrolU = BalrolUtkozik(vizsgalando);
-                        if (balrolU == true)
+                        if (balrolU == true || vizsgalando[0, 1] == elozoOszlop)
                         {
                             hibaForgatas = true;
                             Console.WriteLine("Nem lehet forgatni.");
@@ -548,11 +550,12 @@ namespace Tetris
                 {
                     while (balrolU == true && hibaForgatas == false)
                     {
+                        int elozoOszlop = FormaKoord(forgatasIdeiglenes)[0, 1];
                         JobbraMozgat(forgatasIdeiglenes);
                         int[,] vizsgalando = FormaKoord(forgatasIdeiglenes);
                         balrolU = BalrolUtkozik(vizsgalando);
                         jobbrolU = JobbrolUtkozik(vizsgalando);
-                        if (jobbrolU == true)
+                        if (jobbrolU == true || vizsgalando[0, 1] == elozoOszlop)
                         {
                             hibaForgatas = true;
                             Console.WriteLine("Nem lehet forgatni.");

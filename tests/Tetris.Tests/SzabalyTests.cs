@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Tetris.Tests
@@ -24,6 +25,25 @@ namespace Tetris.Tests
         void Mezo(string nev, object ertek)
         {
             typeof(Tetris).GetField(nev, BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(jatek, ertek);
+        }
+
+        /// <summary>Makes the falling piece a T (type 4) in rotation 1 with the given blocks.</summary>
+        bool[,] Polo(params (int sor, int oszlop)[] blokkok)
+        {
+            bool[,] ideiglenes = new bool[20, 10];
+            foreach ((int sor, int oszlop) in blokkok)
+            {
+                ideiglenes[sor, oszlop] = true;
+            }
+            Mezo("ideiglenes", ideiglenes);
+            Mezo("amelyik", 4);
+            Mezo("forgatva", 1);
+            return ideiglenes;
+        }
+
+        int Forgatva()
+        {
+            return (int)typeof(Tetris).GetField("forgatva", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(jatek)!;
         }
 
         void Hiv(string nev, params object[] parameterek)
@@ -62,6 +82,36 @@ namespace Tetris.Tests
             Hiv("JobbraMozgat", ideiglenes);
             Assert.Equal(elotte, ideiglenes);
             Assert.Equal(2, Regex.Matches(kimenet.ToString(), "Arra nem mozgathatod.").Count);
+        }
+
+        [Fact]
+        public void ForgatasFoglaltHelyNelEsFalnal()
+        {
+            // The turned T would reach (16,8), a settled block, so it is pushed one column left.
+            for (int sor = 16; sor < 20; sor++)
+            {
+                jatek.Palya[sor, 8] = jatek.Palya[sor, 9] = true;
+            }
+            bool[,] ideiglenes = Polo((15, 7), (16, 6), (16, 7), (17, 7));
+            Hiv("Forgat");
+            bool[,] vart = new bool[20, 10];
+            vart[16, 5] = vart[16, 6] = vart[16, 7] = vart[17, 6] = true;
+            Assert.Equal(vart, ideiglenes);
+            Assert.Equal(2, Forgatva());
+
+            // Against the left wall with a settled block on its right, the push is refused too, so
+            // the turn is refused and nothing changes.
+            jatek.Palya = new bool[20, 10];
+            for (int sor = 16; sor < 20; sor++)
+            {
+                jatek.Palya[sor, 2] = true;
+            }
+            ideiglenes = Polo((15, 1), (16, 0), (16, 1), (17, 1));
+            bool[,] elotte = (bool[,])ideiglenes.Clone();
+            Assert.True(Task.Run(() => Hiv("Forgat")).Wait(TimeSpan.FromSeconds(10)), "Forgat did not return.");
+            Assert.Contains("Nem lehet forgatni.", kimenet.ToString());
+            Assert.Equal(elotte, ideiglenes);
+            Assert.Equal(1, Forgatva());
         }
     }
 }
