@@ -317,9 +317,9 @@ namespace Tetris
             return fol;
         }
         /// <summary>
-        /// Shifts the piece one column right. Only the blocks in the rightmost column are tested
-        /// against the wall and settled blocks. If the move is blocked, the matrix is left
-        /// unchanged.
+        /// Shifts the piece one column right. The blocks in the rightmost column are tested against
+        /// the wall, and every block against the settled blocks. If the move is blocked, the
+        /// matrix is left unchanged.
         /// </summary>
         private void JobbraMozgat(bool[,] booleanMatrix)
         {
@@ -355,11 +355,18 @@ namespace Tetris
             int indexMetszet = 0;
             while (indexMetszet < metszet.GetLength(0) & megannak == true)
             {
-                if (metszet[indexMetszet, 1] + 1 > 9 || palya[metszet[indexMetszet, 0], metszet[indexMetszet, 1] + 1] == true)
+                if (metszet[indexMetszet, 1] + 1 > 9)
                 {
                     megannak = false;
                 }
                 indexMetszet++;
+            }
+            for (int i = 0; i < koordinatak.GetLength(0) & megannak == true; i++)
+            {
+                if (palya[koordinatak[i, 0], koordinatak[i, 1] + 1] == true)
+                {
+                    megannak = false;
+                }
             }
             if (megannak == true)
             {
@@ -378,8 +385,8 @@ namespace Tetris
             }
         }
         /// <summary>
-        /// The mirror of the right move, testing column 0 and the settled blocks to the left of the
-        /// leftmost blocks.
+        /// The mirror of the right move, testing the leftmost blocks against column 0 and every block
+        /// against the settled blocks to its left.
         /// </summary>
         private void BalraMozgat(bool[,] booleanMatrix)
         {
@@ -415,11 +422,18 @@ namespace Tetris
             int indexMetszet = 0;
             while (indexMetszet < metszet.GetLength(0) & megannak == true)
             {
-                if (metszet[indexMetszet, 1] - 1 < 0 || palya[metszet[indexMetszet, 0], metszet[indexMetszet, 1] - 1] == true)
+                if (metszet[indexMetszet, 1] - 1 < 0)
                 {
                     megannak = false;
                 }
                 indexMetszet++;
+            }
+            for (int i = 0; i < koordinatak.GetLength(0) & megannak == true; i++)
+            {
+                if (palya[koordinatak[i, 0], koordinatak[i, 1] - 1] == true)
+                {
+                    megannak = false;
+                }
             }
             if (megannak == true)
             {
@@ -561,6 +575,18 @@ namespace Tetris
                             Console.WriteLine("Nem lehet forgatni.");
                             ForgatasIndexeMinusz();
                         }
+                    }
+                }
+                // The side checks look only at the outer columns, so a block in a middle column
+                // that lands on a settled block also cancels the rotation.
+                int[,] forgatott = FormaKoord(forgatasIdeiglenes);
+                for (int i = 0; i < forgatott.GetLength(0) && hibaForgatas == false; i++)
+                {
+                    if (palya[forgatott[i, 0], forgatott[i, 1]] == true)
+                    {
+                        hibaForgatas = true;
+                        Console.WriteLine("Nem lehet forgatni.");
+                        ForgatasIndexeMinusz();
                     }
                 }
                 if (hibaForgatas == false)

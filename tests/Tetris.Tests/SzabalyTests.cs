@@ -82,6 +82,18 @@ namespace Tetris.Tests
             Hiv("JobbraMozgat", ideiglenes);
             Assert.Equal(elotte, ideiglenes);
             Assert.Equal(2, Regex.Matches(kimenet.ToString(), "Arra nem mozgathatod.").Count);
+
+            // A T pointing down is stopped by the blocks beside its stem, which is in neither
+            // outer column.
+            ideiglenes = new bool[20, 10];
+            ideiglenes[10, 3] = ideiglenes[10, 4] = ideiglenes[10, 5] = ideiglenes[11, 4] = true;
+            Mezo("ideiglenes", ideiglenes);
+            jatek.Palya[11, 3] = jatek.Palya[11, 5] = true;
+            elotte = (bool[,])ideiglenes.Clone();
+            Hiv("BalraMozgat", ideiglenes);
+            Hiv("JobbraMozgat", ideiglenes);
+            Assert.Equal(elotte, ideiglenes);
+            Assert.Equal(4, Regex.Matches(kimenet.ToString(), "Arra nem mozgathatod.").Count);
         }
 
         [Fact]
@@ -110,6 +122,17 @@ namespace Tetris.Tests
             bool[,] elotte = (bool[,])ideiglenes.Clone();
             Assert.True(Task.Run(() => Hiv("Forgat")).Wait(TimeSpan.FromSeconds(10)), "Forgat did not return.");
             Assert.Contains("Nem lehet forgatni.", kimenet.ToString());
+            Assert.Equal(elotte, ideiglenes);
+            Assert.Equal(1, Forgatva());
+
+            // A standing bar turned flat would cover (17,5), a settled block in a middle column.
+            jatek.Palya = new bool[20, 10];
+            jatek.Palya[17, 5] = true;
+            ideiglenes = Polo((15, 4), (16, 4), (17, 4), (18, 4));
+            Mezo("amelyik", 1);
+            elotte = (bool[,])ideiglenes.Clone();
+            Hiv("Forgat");
+            Assert.Equal(2, Regex.Matches(kimenet.ToString(), "Nem lehet forgatni.").Count);
             Assert.Equal(elotte, ideiglenes);
             Assert.Equal(1, Forgatva());
         }
