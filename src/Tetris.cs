@@ -303,18 +303,18 @@ namespace Tetris
         /// </summary>
         private bool AlulrolUtkozik()
         {
-            int[,] miat = FormaKoord(ideiglenes);
-            bool fol = false; 
-            int newindex = 0; 
-            while (fol == false && newindex < miat.GetLength(0))
+            int[,] koordinatak = FormaKoord(ideiglenes);
+            bool leert = false;
+            int index = 0;
+            while (leert == false && index < koordinatak.GetLength(0))
             {
-                if (miat[newindex, 0] + 1 > 19 || palya[miat[newindex, 0] + 1, miat[newindex, 1]] == true)
+                if (koordinatak[index, 0] + 1 > 19 || palya[koordinatak[index, 0] + 1, koordinatak[index, 1]] == true)
                 {
-                    fol = true;
+                    leert = true;
                 }
-                newindex++;
+                index++;
             }
-            return fol;
+            return leert;
         }
         /// <summary>
         /// Shifts the piece one column right. The blocks in the rightmost column are tested against
