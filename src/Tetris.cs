@@ -468,20 +468,20 @@ namespace Tetris
             if (amelyik > 0)
             {
                 forgatasIdeiglenes = new bool[20, 10];
-                int[,] duzbemasszu = FormaKoord(ideiglenes);
+                int[,] eredetiKoord = FormaKoord(ideiglenes);
                 int origoSor = 0;
                 int origoOszlop = 0;
-                bool fordulat = false;
+                bool megvan = false;
                 // Finds the first filled cell of the current template in row-major order. It
                 // corresponds to the first block FormaKoord returns, and this lets the template's
                 // top-left corner be placed on the board.
-                for (int sIndex = 0; !fordulat && sIndex < formak[amelyik, forgatva].GetLength(0); sIndex++)
+                for (int sIndex = 0; !megvan && sIndex < formak[amelyik, forgatva].GetLength(0); sIndex++)
                 {
-                    for (int oIndex = 0; !fordulat && oIndex < formak[amelyik, forgatva].GetLength(1); oIndex++)
+                    for (int oIndex = 0; !megvan && oIndex < formak[amelyik, forgatva].GetLength(1); oIndex++)
                     {
                         if (formak[amelyik, forgatva][sIndex, oIndex] == true)
                         {
-                            fordulat = true;
+                            megvan = true;
                             origoSor = sIndex;
                             origoOszlop = oIndex;
                         }
@@ -489,8 +489,8 @@ namespace Tetris
                 }
                 // Board position of the template's top-left corner. For example, a first block at
                 // (5,4) with the template's first filled cell at (1,0) puts the corner at (4,4).
-                int elsolepoz_sor = duzbemasszu[0, 0]- origoSor;
-                int elsolepoz_oszl = duzbemasszu[0, 1] - origoOszlop;
+                int elsolepoz_sor = eredetiKoord[0, 0]- origoSor;
+                int elsolepoz_oszl = eredetiKoord[0, 1] - origoOszlop;
                 int uj_sor = elsolepoz_sor + formak[amelyik, forgatva].GetLength(0) - 1;
                 int uj_oszlop = elsolepoz_oszl + formak[amelyik, forgatva].GetLength(1) - 1;
                 // These loops pull the template box back inside the board's columns 0..9 and above
@@ -593,11 +593,11 @@ namespace Tetris
                 {
                     // The rotated copy replaces the falling piece only when the rotation
                     // succeeded. Otherwise the piece stays as it was.
-                    for (int str = 0; str < ideiglenes.GetLength(0); str++)
+                    for (int sor = 0; sor < ideiglenes.GetLength(0); sor++)
                     {
-                        for (int osl = 0; osl < ideiglenes.GetLength(1); osl++)
+                        for (int oszlop = 0; oszlop < ideiglenes.GetLength(1); oszlop++)
                         {
-                            ideiglenes[str, osl] = forgatasIdeiglenes[str, osl];
+                            ideiglenes[sor, oszlop] = forgatasIdeiglenes[sor, oszlop];
                         }
                     }
                 }
