@@ -240,17 +240,17 @@ namespace Tetris
                     metszetIndex++;
                 }
             }
-            bool megannak = false;
+            bool utkozik = false;
             int indexMetszet = 0;
-            while (indexMetszet < metszet.GetLength(0) && megannak == false)
+            while (indexMetszet < metszet.GetLength(0) && utkozik == false)
             {
                 if (metszet[indexMetszet, 1] > 9 || palya[metszet[indexMetszet, 0], metszet[indexMetszet, 1]] == true)
                 {
-                    megannak = true;
+                    utkozik = true;
                 }
                 indexMetszet++;
             }
-            return megannak;
+            return utkozik;
         }
         /// <summary>
         /// The mirror of the right-side check, looking only at the blocks in the leftmost column.
@@ -285,17 +285,17 @@ namespace Tetris
                     metszetIndex++;
                 }
             }
-            bool megannak = false;
+            bool utkozik = false;
             int indexMetszet = 0;
-            while (indexMetszet < metszet.GetLength(0) && megannak == false)
+            while (indexMetszet < metszet.GetLength(0) && utkozik == false)
             {
                 if (metszet[indexMetszet, 1] < 0 || palya[metszet[indexMetszet, 0], metszet[indexMetszet, 1]] == true)
                 {
-                    megannak = true;
+                    utkozik = true;
                 }
                 indexMetszet++;
             }
-            return megannak;
+            return utkozik;
         }
         /// <summary>
         /// Returns true when any block of the falling piece sits on the bottom row (19) or directly
@@ -351,24 +351,24 @@ namespace Tetris
                     metszetIndex++;
                 }
             }
-            bool megannak = true;
+            bool szabad = true;
             int indexMetszet = 0;
-            while (indexMetszet < metszet.GetLength(0) & megannak == true)
+            while (indexMetszet < metszet.GetLength(0) & szabad == true)
             {
                 if (metszet[indexMetszet, 1] + 1 > 9)
                 {
-                    megannak = false;
+                    szabad = false;
                 }
                 indexMetszet++;
             }
-            for (int i = 0; i < koordinatak.GetLength(0) & megannak == true; i++)
+            for (int i = 0; i < koordinatak.GetLength(0) & szabad == true; i++)
             {
                 if (palya[koordinatak[i, 0], koordinatak[i, 1] + 1] == true)
                 {
-                    megannak = false;
+                    szabad = false;
                 }
             }
-            if (megannak == true)
+            if (szabad == true)
             {
                 // Blocks are moved in reverse row-major order, so the cell further right is moved
                 // first. Going forward instead would clear a cell that was just set by its left
@@ -418,24 +418,24 @@ namespace Tetris
                     metszetIndex++;
                 }
             }
-            bool megannak = true;
+            bool szabad = true;
             int indexMetszet = 0;
-            while (indexMetszet < metszet.GetLength(0) & megannak == true)
+            while (indexMetszet < metszet.GetLength(0) & szabad == true)
             {
                 if (metszet[indexMetszet, 1] - 1 < 0)
                 {
-                    megannak = false;
+                    szabad = false;
                 }
                 indexMetszet++;
             }
-            for (int i = 0; i < koordinatak.GetLength(0) & megannak == true; i++)
+            for (int i = 0; i < koordinatak.GetLength(0) & szabad == true; i++)
             {
                 if (palya[koordinatak[i, 0], koordinatak[i, 1] - 1] == true)
                 {
-                    megannak = false;
+                    szabad = false;
                 }
             }
-            if (megannak == true)
+            if (szabad == true)
             {
                 // Blocks are moved in forward order, so the leftmost cell moves first and is not
                 // wiped by its right neighbour.
