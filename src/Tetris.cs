@@ -741,13 +741,13 @@ namespace Tetris
                         {
                             pont += 10;
                             int[,] koordinatak = FormaKoord(ideiglenes);
-                            int iterace = 0;
-                            while (iterace < koordinatak.GetLength(0))
+                            int index = 0;
+                            while (index < koordinatak.GetLength(0))
                             {
                                 // The falling blocks are copied into the board before full rows
                                 // are checked, so SorKitoltve sees the landed piece.
-                                palya[koordinatak[iterace, 0], koordinatak[iterace, 1]] = true;
-                                iterace++;
+                                palya[koordinatak[index, 0], koordinatak[index, 1]] = true;
+                                index++;
                             }
                             Kiiras();
                             SorKitoltve();
